@@ -47,6 +47,8 @@ public class OvladaniJoystickMys : MonoBehaviour
 
 	void Update()
 	{
+		MysOvladani();
+		NastaveniHodnotJoysticku();
 	}
 
 

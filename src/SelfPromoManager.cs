@@ -51,7 +51,7 @@ public class SelfPromoManager : MonoBehaviour {
 	public int velikostPopisku = 20;
 	public static int pocetPolozek;
 	public static bool dataNactena;
-	private string dataUrl = "http://www.games.example/selfpromo/selfpromo.txt";
+	public string dataUrl = "http://www.games.example/selfpromo/selfpromo.txt";
 	public static string dataTxt;
 	public static string[] radky = null;
 	private bool muzuNacitatIkonky = true;
