@@ -113,6 +113,6 @@ public static class Program
 			Console.WriteLine ("  " + g.name + " " + stav);
 		}
 		foreach (Litatko l in UnityEngine.Object.FindObjectsOfType<Litatko> ())
-			Console.WriteLine ("  [" + l.name + " x " + Mathf.RoundToInt (l.transform.position.x) + (l.GetComponent<LitatkoKoupeni> ().ziskano ? "" : ", locked") + (l.aktivni ? ", flying" : "") + "]");
+			Console.WriteLine ("  [" + l.name + " x " + l.transform.position.x.ToString ("0.#", ci) + (l.GetComponent<LitatkoKoupeni> ().ziskano ? "" : ", locked") + (l.aktivni ? ", flying" : "") + "]");
 	}
 }

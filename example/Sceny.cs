@@ -364,6 +364,7 @@ public static class Sceny
 		GameObject oznameni = Ui ("NovaHra", menu.transform);
 		oznameni.AddComponent<SelfPromoOznameni> ().text = Napis ("NovaHraText", oznameni.transform, "NEW GAME!");
 		spm.oznameni = oznameni;
+		oznameni.SetActive (false);
 		Tlacitko ("SelfPromoTlacitko", menu.transform, spm.ProvedButton);
 
 		// VR
@@ -454,6 +455,7 @@ public static class Sceny
 		nsm.textSoucasneSkore = Napis ("Skore", konec.transform);
 		nsm.textNejlepsiSkore = Napis ("Nejlepsi", konec.transform);
 		Button hratZnovu = Tlacitko ("HratZnovu", konec.transform, engine.PlayAgain);
+		Button doMenu = Tlacitko ("DoMenu", konec.transform, engine.Play);
 		GUIVolejOnClickTlacitka volej = konec.AddComponent<GUIVolejOnClickTlacitka> ();
 		Tlacitko ("Obrazovka", konec.transform, () => volej.Proved (hratZnovu));
 
@@ -473,7 +475,7 @@ public static class Sceny
 			new PanelManager.Panely { panel = menu, highlight = play.gameObject },
 			new PanelManager.Panely { panel = nastaveni, escapeButton = nastaveniZpet },
 			new PanelManager.Panely { panel = ingame },
-			new PanelManager.Panely { panel = konec, highlight = hratZnovu.gameObject },
+			new PanelManager.Panely { panel = konec, highlight = hratZnovu.gameObject, escapeButton = doMenu },
 			new PanelManager.Panely { panel = vrPanel, escapeButton = vrZpet }
 		};
 
