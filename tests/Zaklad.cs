@@ -42,7 +42,7 @@ public abstract class Zaklad : IDisposable
 			.SelectMany (a => a.GetTypes ())
 			.Where (t => !t.IsGenericTypeDefinition && !jadro.Contains (t) && !t.Name.Contains ("<"))
 			.SelectMany (t => t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-			.Where (f => !f.IsLiteral && !f.Name.Contains ("<") && !typeof(Delegate).IsAssignableFrom (f.FieldType) || f.Name.Contains ("Callback"));
+			.Where (f => !f.IsLiteral);
 	}
 
 	static object Kopie (object v)

@@ -186,9 +186,9 @@ namespace UnityEngine
                 foreach (Transform d in g.transform.deti.ToList()) ZnicHned(d.gameObject);
                 foreach (MonoBehaviour mb in g.komponenty.OfType<MonoBehaviour>()) if (mb.probuzeno) mb.Zprava("OnDestroy");
                 if (g.transform.rodic != null) g.transform.rodic.deti.Remove(g.transform);
+                objekty.Remove(g);
                 foreach (Component c in g.komponenty) c.destroyed = true;
                 g.destroyed = true;
-                objekty.Remove(g);
                 return;
             }
             Component k = (Component)o;

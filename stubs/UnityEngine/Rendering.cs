@@ -86,13 +86,10 @@ namespace UnityEngine
         public float volume = 1f, pitch = 1f;
         public bool loop;
         public int oneShotCount;
-        float konec = -1;
-        bool hraje;
-        /// <summary>From Play until Stop, or until a clip that doesn't loop has ended.</summary>
-        public bool isPlaying { get { return hraje && (loop || konec < 0 || Time.unscaledTime < konec); } }
-        public void Play() { Play(0); }
-        public void Play(ulong delay) { hraje = true; konec = clip != null && clip.length > 0 ? Time.unscaledTime + clip.length : -1; }
-        public void Stop() { hraje = false; }
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void Play(ulong delay) { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
         public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
         public void PlayOneShot(AudioClip clip, float volumeScale) { oneShotCount++; }
     }
