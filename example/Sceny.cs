@@ -185,6 +185,7 @@ public static class Sceny
 		auto.tag = "Enemy";
 		Enemy e = auto.AddComponent<Enemy> ();
 		e.rb = Teleso (auto, true);
+		e.rb.useGravity = true;
 		e.col = Kolider (auto, new Vector3 (1.2f, 1.2f, 2.5f), true);
 		e.meshRenderer = auto.AddComponent<MeshRenderer> ();
 		e.meshRenderer.sharedMaterial = material;
@@ -262,6 +263,7 @@ public static class Sceny
 		joystick.ovladaniJoystickMys = engineObjekt.AddComponent<OvladaniJoystickMys> ();
 		OvladaniAkcelerometr akcelerometr = engineObjekt.AddComponent<OvladaniAkcelerometr> ();
 		akcelerometr.nactiAktivaci = true;
+		akcelerometr.offset = Vector3.zero;
 		EngineAchievementy engineAchievementy = engineObjekt.AddComponent<EngineAchievementy> ();
 		engineAchievementy.engine = engine;
 		VR_Ovladani ovladaniVR = engineObjekt.AddComponent<VR_Ovladani> ();
@@ -343,7 +345,6 @@ public static class Sceny
 		klik.callback.AddListener (data => engine.PlayNaZmeneLitatka ());
 		trigger.triggers.Add (konecTahu);
 		trigger.triggers.Add (klik);
-		engine.schovejPriStartu = new[] { karusel };
 		GameObject vyberJoystickem = Ui ("VyberLitatkaJoystick", menu.transform);
 		GUISchovejKdyz schovejBezGamepadu = vyberJoystickem.AddComponent<GUISchovejKdyz> ();
 		schovejBezGamepadu.autoProvadeni = GUISchovejKdyz.AutoProvadeni.Start;
@@ -365,6 +366,7 @@ public static class Sceny
 		oznameni.AddComponent<SelfPromoOznameni> ().text = Napis ("NovaHraText", oznameni.transform, "NEW GAME!");
 		spm.oznameni = oznameni;
 		oznameni.SetActive (false);
+		engine.schovejPriStartu = new[] { oznameni };
 		Tlacitko ("SelfPromoTlacitko", menu.transform, spm.ProvedButton);
 
 		// VR

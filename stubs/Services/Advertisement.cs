@@ -129,7 +129,7 @@ namespace UnityEngine.Advertisements
     }
 
     /// <summary>
-    /// Hidden object that closes a showing ad once its time is up.
+    /// Object kept across scenes that closes a showing ad once its time is up.
     /// </summary>
     internal class AdvertisementRunner : MonoBehaviour
     {

@@ -169,7 +169,7 @@ namespace ChartboostSDK
     }
 
     /// <summary>
-    /// Hidden object that closes a visible impression once its time is up.
+    /// Object kept across scenes that closes a visible impression once its time is up.
     /// </summary>
     internal class ChartboostRunner : MonoBehaviour
     {
