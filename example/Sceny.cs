@@ -140,10 +140,11 @@ public static class Sceny
 		GameObject kus = EngineHost.Prefab (jmeno);
 		kus.AddComponent<MeshRenderer> ().sharedMaterial = material;
 		Kolider (kus, velikost, false);
-		BlokNahodneBarvy barvy = kus.AddComponent<BlokNahodneBarvy> ();
-		barvy.render = kus.GetComponent<MeshRenderer> ();
-		barvy.material = new[] { new Material ("Seda"), new Material ("Modra"), new Material ("Cervena") };
-		if (kvalitaMaterial) {
+		if (!kvalitaMaterial) {
+			BlokNahodneBarvy barvy = kus.AddComponent<BlokNahodneBarvy> ();
+			barvy.render = kus.GetComponent<MeshRenderer> ();
+			barvy.material = new[] { new Material ("Seda"), new Material ("Modra"), new Material ("Cervena") };
+		} else {
 			KvalitaMaterial km = kus.AddComponent<KvalitaMaterial> ();
 			km.typPorovnani = KvalitaMaterial.TypPorovnani.nizsi;
 			km.stupenGrafiky = 2;

@@ -87,9 +87,9 @@ public class HudbaOvladani:MonoBehaviour
     {
         if (textHlasitost != null)
         {
-            // Display only: volume 0.7 with multiplier 10 shows "7"; the int cast truncates, so
-            // 0.69 shows "6".
-            textHlasitost.text = ((int)(PlayerPrefs.GetFloat("hudbaHlasitost") * nasobicHlasitosti)).ToString();
+            // Display only: volume 0.7 with multiplier 10 shows "7"; rounded, since the saved steps
+            // of 0.1 are not exact (0.8 is stored as 0.79999995).
+            textHlasitost.text = Mathf.RoundToInt(PlayerPrefs.GetFloat("hudbaHlasitost") * nasobicHlasitosti).ToString();
         }
     }
 

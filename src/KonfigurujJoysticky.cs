@@ -92,6 +92,7 @@ public class KonfigurujJoysticky : MonoBehaviour {
         }
         else
         {
+            KonfigurujJoystickyNastaveni.dotykoveOvladani = true;
             inputModul.forceModuleActive = false;
             if (dotykovyPanel != null)
                 dotykovyPanel.SetActive(true);
