@@ -26,7 +26,6 @@ namespace UnityEngine
     public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = LandscapeLeft }
     public sealed class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum Space { World, Self }
 
     public enum KeyCode
     {

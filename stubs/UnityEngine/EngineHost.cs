@@ -81,7 +81,6 @@ namespace UnityEngine
             Time.unscaledTime += dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.frameCount++;
             Input.NovySnimek();
 
             foreach (MonoBehaviour mb in Skripty())
@@ -247,7 +246,6 @@ namespace UnityEngine
             PointerEventData data = new PointerEventData(EventSystem.current) { position = start, pressPosition = start };
             foreach (IBeginDragHandler h in g.komponenty.OfType<IBeginDragHandler>().ToList()) h.OnBeginDrag(data);
             data.position = start + new Vector2(dx, 0);
-            data.delta = new Vector2(dx, 0);
             foreach (IEndDragHandler h in g.komponenty.OfType<IEndDragHandler>().ToList()) h.OnEndDrag(data);
         }
 
@@ -260,8 +258,7 @@ namespace UnityEngine
         public static float time, deltaTime, unscaledDeltaTime, unscaledTime;
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
-        public static int frameCount;
-        internal static void Reset() { time = deltaTime = unscaledDeltaTime = unscaledTime = 0; timeScale = 1; frameCount = 0; }
+        internal static void Reset() { time = deltaTime = unscaledDeltaTime = unscaledTime = 0; timeScale = 1; }
     }
 
     public static class Debug

@@ -38,7 +38,6 @@ namespace UnityEngine
         {
             GameObject g = zdroj.transform is RectTransform ? new GameObject(zdroj.name, typeof(RectTransform)) : new GameObject(zdroj.name);
             g.tag = zdroj.tag;
-            g.layer = zdroj.layer;
             g.aktivni = zdroj.aktivni;
             mapa[zdroj] = g;
             mapa[zdroj.transform] = g.transform;
@@ -46,8 +45,7 @@ namespace UnityEngine
             if (zdroj.transform is RectTransform rz)
             {
                 RectTransform rk = (RectTransform)g.transform;
-                rk.sizeDelta = rz.sizeDelta; rk.offsetMin = rz.offsetMin; rk.offsetMax = rz.offsetMax;
-                rk.anchorMin = rz.anchorMin; rk.anchorMax = rz.anchorMax; rk.pivot = rz.pivot;
+                rk.sizeDelta = rz.sizeDelta; rk.offsetMin = rz.offsetMin;
             }
             foreach (Component c in zdroj.komponenty.Skip(1))
             {

@@ -64,7 +64,6 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         public string tag = "Untagged";
-        public int layer;
         internal bool aktivni = true;
         internal bool prefab;
         internal bool zachovat;
@@ -237,7 +236,6 @@ namespace UnityEngine
 
         public void CancelInvoke() { vyvolani.Clear(); }
         public void CancelInvoke(string methodName) { vyvolani.RemoveAll(v => v.metoda == methodName); }
-        public bool IsInvoking(string methodName) { return vyvolani.Any(v => v.metoda == methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -339,7 +337,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Vector3 lokalniPozice;
         internal Quaternion lokalniRotace = Quaternion.identity;
@@ -358,9 +356,6 @@ namespace UnityEngine
 
         public Transform parent { get { return rodic; } set { SetParent(value, true); } }
         public Transform root { get { Transform t = this; while (t.rodic != null) t = t.rodic; return t; } }
-        public int childCount { get { return deti.Count; } }
-        public Transform GetChild(int index) { return deti[index]; }
-        public IEnumerator GetEnumerator() { return deti.ToList().GetEnumerator(); }
 
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
@@ -384,7 +379,6 @@ namespace UnityEngine
         public Vector3 localPosition { get { return lokalniPozice; } set { lokalniPozice = value; } }
         public Quaternion localRotation { get { return lokalniRotace; } set { lokalniRotace = value; } }
         public Vector3 localScale { get { return lokalniMeritko; } set { lokalniMeritko = value; } }
-        public Vector3 localEulerAngles { get { return lokalniRotace.eulerAngles; } set { lokalniRotace = Quaternion.Euler(value); } }
 
         public Vector3 lossyScale
         {
@@ -403,8 +397,6 @@ namespace UnityEngine
             set { lokalniRotace = rodic == null ? value : Quaternion.Inverse(rodic.rotation) * value; }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-
         public Vector3 TransformPoint(Vector3 p) { return rotation * Vector3.Scale(lossyScale, p) + position; }
 
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -413,30 +405,21 @@ namespace UnityEngine
             return new Vector3(Del(v.x, m.x), Del(v.y, m.y), Del(v.z, m.z));
         }
 
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
 
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
         public void Translate(Vector3 translation) { position += rotation * translation; }
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position += relativeTo == Space.Self ? rotation * translation : translation;
-        }
 
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
         public void Rotate(Vector3 eulers) { lokalniRotace = lokalniRotace * Quaternion.Euler(eulers); }
-
-        public Transform Find(string n) { return deti.FirstOrDefault(d => d.name == n); }
     }
 
     public sealed class RectTransform : Transform
     {
-        public Vector2 anchorMin, anchorMax, pivot = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 offsetMin, offsetMax;
+        public Vector2 offsetMin;
         public Vector2 anchoredPosition { get { return lokalniPozice; } set { lokalniPozice = new Vector3(value.x, value.y, lokalniPozice.z); } }
         public Vector3 anchoredPosition3D { get { return lokalniPozice; } set { lokalniPozice = value; } }
     }

@@ -35,7 +35,6 @@ namespace UnityEngine
         public Vector3 velocity;
         public bool isKinematic;
         public bool useGravity = true;
-        public float mass = 1f;
 
         /// <summary>Pushes the body away from the point, less the further its collider is, none beyond the radius.</summary>
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
@@ -52,14 +51,12 @@ namespace UnityEngine
             float vzdalenost = (bod - explosionPosition).magnitude;
             if (explosionRadius > 0 && vzdalenost > explosionRadius) return;
             float podil = explosionRadius > 0 ? 1f - vzdalenost / explosionRadius : 1f;
-            velocity += smer.normalized * (explosionForce * podil / mass * Time.fixedDeltaTime);
+            velocity += smer.normalized * (explosionForce * podil * Time.fixedDeltaTime);
         }
     }
 
     public struct RaycastHit
     {
-        public Vector3 point;
-        public float distance;
         public Collider collider;
         public Transform transform
         {
@@ -162,8 +159,6 @@ namespace UnityEngine
                 {
                     nejblizsi = t0;
                     hitInfo.collider = c;
-                    hitInfo.point = start + d * t0;
-                    hitInfo.distance = d.magnitude * t0;
                 }
             }
             return hitInfo.collider != null;

@@ -16,8 +16,6 @@ namespace UnityEngine.Events
     {
         List<Delegate> posluchaci = new List<Delegate>();
         public void AddListener(UnityAction call) { posluchaci.Add(call); }
-        public void RemoveAllListeners() { posluchaci.Clear(); }
-        public int GetListenerCount() { return posluchaci.Count; }
         public void Invoke() { foreach (UnityAction a in posluchaci.ToList()) a(); }
     }
 
@@ -26,7 +24,6 @@ namespace UnityEngine.Events
     {
         List<Delegate> posluchaci = new List<Delegate>();
         public void AddListener(UnityAction<T0> call) { posluchaci.Add(call); }
-        public void RemoveAllListeners() { posluchaci.Clear(); }
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in posluchaci.ToList()) a(arg0); }
     }
 }
@@ -37,7 +34,7 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public Vector2 position, pressPosition, delta;
+        public Vector2 position, pressPosition;
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
 
@@ -126,19 +123,18 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public Sprite sprite;
         public float fillAmount = 1f;
     }
 
     public class RawImage : MaskableGraphic { public Texture texture; }
 
-    public struct ColorBlock { public Color normalColor, highlightedColor, pressedColor, disabledColor; }
-    public struct SpriteState { public Sprite highlightedSprite, pressedSprite, disabledSprite; }
+    public struct ColorBlock { public Color normalColor, highlightedColor; }
+    public struct SpriteState { public Sprite highlightedSprite; }
 
     public class Selectable : UIBehaviour
     {
         public bool interactable = true;
-        public ColorBlock colors = new ColorBlock { normalColor = Color.white, highlightedColor = new Color(0.96f, 0.96f, 0.96f), pressedColor = new Color(0.78f, 0.78f, 0.78f), disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f) };
+        public ColorBlock colors = new ColorBlock { normalColor = Color.white, highlightedColor = new Color(0.96f, 0.96f, 0.96f) };
         public SpriteState spriteState;
     }
 
@@ -190,9 +186,5 @@ namespace UnityEngine.UI
         }
     }
 
-    public class ScrollRect : UIBehaviour
-    {
-        public RectTransform content;
-        public Vector2 normalizedPosition;
-    }
+    public class ScrollRect : UIBehaviour { }
 }
