@@ -15,6 +15,7 @@ public static class Program
 	public static void Main (string[] args)
 	{
 		EngineHost.Reset ();
+		UnityEngine.Random.InitState (1);
 		EngineHost.PlayerPrefsFile = args.Length > 0 ? args [0] : "hra.prefs.json";
 		Sceny.Registruj ();
 		string radek;
@@ -106,9 +107,11 @@ public static class Program
 			Text t = g.GetComponent<Text> ();
 			Toggle toggle = g.GetComponent<Toggle> ();
 			Slider slider = g.GetComponent<Slider> ();
+			Image image = g.GetComponent<Image> ();
 			string stav = t != null ? "\"" + t.text.Replace ("\n", " ") + "\""
 				: toggle != null ? (toggle.isOn ? "[x]" : "[ ]")
 				: slider != null ? "= " + slider.value.ToString (ci)
+				: image != null ? "fill " + image.fillAmount.ToString ("0.##", ci)
 				: g.GetComponent<Button> () != null ? "(button)" : "";
 			Console.WriteLine ("  " + g.name + " " + stav);
 		}

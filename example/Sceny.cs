@@ -170,10 +170,10 @@ public static class Sceny
 			}
 			return pozice;
 		}
-		b.blokyPoziceVrchni = Rada ("Vrchni", 0, 15);
-		b.blokyPoziceSpodni = Rada ("Spodni", 0, -15);
-		b.blokyPoziceLeve = Rada ("Leva", -15, 0);
-		b.blokyPozicePrave = Rada ("Prava", 15, 0);
+		b.blokyPoziceVrchni = Rada ("Vrchni", 0, 16);
+		b.blokyPoziceSpodni = Rada ("Spodni", 0, -16);
+		b.blokyPoziceLeve = Rada ("Leva", -16, 0);
+		b.blokyPozicePrave = Rada ("Prava", 16, 0);
 		b.blokyPrefab = new[] { PrefabKusBloku ("Kostka", new Vector3 (10, 10, 10), true), PrefabKusBloku ("Valec", new Vector3 (10, 10, 10), false) };
 		b.blokySpodniPrefab = new[] { PrefabKusBloku ("Silnice", new Vector3 (10, 10, 10), false) };
 		b.blokyNaStranachPrefab = new[] { PrefabKusBloku ("Budova", new Vector3 (10, 10, 10), false) };
@@ -187,7 +187,7 @@ public static class Sceny
 		Enemy e = auto.AddComponent<Enemy> ();
 		e.rb = Teleso (auto, true);
 		e.rb.useGravity = true;
-		e.col = Kolider (auto, new Vector3 (1.2f, 1.2f, 2.5f), true);
+		e.col = Kolider (auto, new Vector3 (0.8f, 0.6f, 2f), true);
 		e.meshRenderer = auto.AddComponent<MeshRenderer> ();
 		e.meshRenderer.sharedMaterial = material;
 		e.pruhlednyEnemy = new Material ("Pruhledny");
@@ -282,8 +282,11 @@ public static class Sceny
 		vytvor.enemy = new[] { PrefabAuto ("Auto"), PrefabAuto ("Dodavka") };
 		vytvor.past = PrefabBonus ("Past", "Past");
 		vytvor.body = PrefabBonus ("Body", "Body");
+		vytvor.bodySance = 0.5f;
+		vytvor.pastSance = 0.5f;
+		vytvor.pastOdSkore = 20;
 		foreach (float x in new[] { -30f, 30f })
-			Objekt (x < 0 ? "BocniVlevo" : "BocniVpravo", engineObjekt.transform, new Vector3 (x, 0, 40)).AddComponent<EnemyVytvorBocniho> ().enemy = vytvor.enemy;
+			Objekt (x < 0 ? "BocniVlevo" : "BocniVpravo", engineObjekt.transform, new Vector3 (x, -6, 40)).AddComponent<EnemyVytvorBocniho> ().enemy = vytvor.enemy;
 		GameObject mazani = Objekt ("Mazani", engineObjekt.transform, new Vector3 (0, 0, -15));
 		mazani.AddComponent<Mazani> ();
 		Kolider (mazani, new Vector3 (200, 200, 2), true);
@@ -297,7 +300,7 @@ public static class Sceny
 			litatko.kameraPozice = Objekt ("KameraPozice", l.transform, new Vector3 (0, 0.6f, 0.2f)).transform;
 			Objekt ("Model", l.transform).AddComponent<Animator> ();
 			Teleso (l, true);
-			Kolider (l, new Vector3 (1.5f, 0.6f, 1.5f), true);
+			Kolider (l, new Vector3 (1f, 0.4f, 1f), true);
 			l.AddComponent<AudioSource> ();
 			LitatkoKoupeni koupeni = l.AddComponent<LitatkoKoupeni> ();
 			koupeni.zamek = Objekt ("Zamek", l.transform);
