@@ -24,11 +24,6 @@ public class GUIDrag : MonoBehaviour, IPointerClickHandler, IBeginDragHandler, I
 	/// </summary>
 	public float minimalniVzdalenost = 50f;
 
-	bool tahne;
-	bool bylTah;
-	Vector2 tahZacatek;
-	Vector2 tahKonec;
-
 	public void ResetVysledku()
 	{
 		vyslednaStrana = VyslednaStrana.Nic;
@@ -36,17 +31,11 @@ public class GUIDrag : MonoBehaviour, IPointerClickHandler, IBeginDragHandler, I
 
 	public void OnBeginDrag(PointerEventData eventData)
 	{
-		tahne = true;
 		vyslednaStrana = VyslednaStrana.Nic;
 	}
 
 	public void OnEndDrag(PointerEventData eventData)
 	{
-		tahne = false;
-		bylTah = true;
-		tahZacatek = eventData.pressPosition;
-		tahKonec = eventData.position;
-
 		// Only the horizontal part counts. Moving the finger left brings the next aircraft in.
 		float posun = eventData.position.x - eventData.pressPosition.x;
 
@@ -66,22 +55,6 @@ public class GUIDrag : MonoBehaviour, IPointerClickHandler, IBeginDragHandler, I
 
 	public void OnPointerClick(PointerEventData eventData)
 	{
-		// Unity sends no click after a drag, but a click during a drag or one belonging to the
-		// drag that just ended (same press and release point) must not start the game.
-		if(tahne)
-		{
-			return;
-		}
-		if(bylTah)
-		{
-			// A drag gives at most one such late click, so the check is used up either way.
-			bylTah = false;
-			if(eventData.pressPosition == tahZacatek && eventData.position == tahKonec)
-			{
-				return;
-			}
-		}
-
 		vyslednaStrana = VyslednaStrana.Tap;
 	}
 }
