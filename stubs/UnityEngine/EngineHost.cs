@@ -74,8 +74,13 @@ namespace UnityEngine
                     mb.Zprava("OnLevelWasLoaded", Application.loadedLevel);
         }
 
-        /// <summary>Runs one frame of dt seconds (scaled by Time.timeScale).</summary>
-        public static void Step(float dt = 1f / 60f)
+        /// <summary>Runs frames of dt seconds each (scaled by Time.timeScale).</summary>
+        public static void Step(int frames = 1, float dt = 1f / 60f)
+        {
+            for (int i = 0; i < frames && !QuitRequested; i++) Snimek(dt);
+        }
+
+        static void Snimek(float dt)
         {
             Time.unscaledDeltaTime = dt;
             Time.unscaledTime += dt;
@@ -126,11 +131,6 @@ namespace UnityEngine
                 NactiScenu(s, false, true);
             }
             foreach (string s in cekajiciPridane.ToList()) { cekajiciPridane.Remove(s); NactiScenu(s, true, false); }
-        }
-
-        public static void Step(int frames, float dt)
-        {
-            for (int i = 0; i < frames && !QuitRequested; i++) Step(dt);
         }
 
         internal static IEnumerable<GameObject> AktivniObjekty()
