@@ -6,8 +6,6 @@ using ChartboostSDK;
 //--------------------------------------------------------------------------------------
 public class Chartboost_moje : MonoBehaviour 
 {
-    private ReklamaManager reklamaManager;
-
     void OnEnable()
     {
         // The SDK events are static, so they are dropped again in OnDisable to not call a destroyed
@@ -32,18 +30,6 @@ public class Chartboost_moje : MonoBehaviour
         Chartboost.didDismissRewardedVideo -= didDismissRewardedVideo;
     }
 
-    /// <summary>
-    /// ReklamaManager keeps itself across scenes, so it is looked up again only when missing.
-    /// </summary>
-    ReklamaManager VratReklamaManager()
-    {
-        if (reklamaManager == null)
-        {
-            reklamaManager = FindObjectOfType<ReklamaManager>();
-        }
-        return reklamaManager;
-    }
-
     #region Inter
     public void CacheReklamy()
     {
@@ -66,18 +52,18 @@ public class Chartboost_moje : MonoBehaviour
 
     void didCacheInterstitial(CBLocation location)
     {
-        VratReklamaManager().NastavDostupnostInter(ReklamaManager.InterReklama.Chartboost, ReklamaManager.ReklamaInter.DostupnostReklamy.Dostupna);
+        FindObjectOfType<ReklamaManager>().NastavDostupnostInter(ReklamaManager.InterReklama.Chartboost, ReklamaManager.ReklamaInter.DostupnostReklamy.Dostupna);
     }
 
     void didFailToLoadInterstitial(CBLocation location, CBImpressionError error)
     {
         print("CB: INTER se nenacetla: " + error);
-        VratReklamaManager().NastavDostupnostInter(ReklamaManager.InterReklama.Chartboost, ReklamaManager.ReklamaInter.DostupnostReklamy.Nedostupna);
+        FindObjectOfType<ReklamaManager>().NastavDostupnostInter(ReklamaManager.InterReklama.Chartboost, ReklamaManager.ReklamaInter.DostupnostReklamy.Nedostupna);
     }
 
     void didDisplayInterstitial(CBLocation location)
     {
-        VratReklamaManager().NastavZobrazeniInter();
+        FindObjectOfType<ReklamaManager>().NastavZobrazeniInter();
     }
     #endregion
 
@@ -86,18 +72,18 @@ public class Chartboost_moje : MonoBehaviour
     // only its results come here.
     void didDisplayRewardedVideo(CBLocation location)
     {
-        VratReklamaManager().PredRewardem();
+        FindObjectOfType<ReklamaManager>().PredRewardem();
     }
 
     void didCompleteRewardedVideo(CBLocation location, int odmena)
     {
         print("CB: Reward dokoukan");
-        VratReklamaManager().ProvedReward();
+        FindObjectOfType<ReklamaManager>().ProvedReward();
     }
 
     void didDismissRewardedVideo(CBLocation location)
     {
-        VratReklamaManager().PoRewardu();
+        FindObjectOfType<ReklamaManager>().PoRewardu();
     }
 
     /// <summary>
@@ -106,7 +92,7 @@ public class Chartboost_moje : MonoBehaviour
     void didFailToLoadRewardedVideo(CBLocation location, CBImpressionError error)
     {
         print("CB: Reward neni dostupny: " + error);
-        VratReklamaManager().ZobrazRewardReklamu();
+        FindObjectOfType<ReklamaManager>().ZobrazRewardReklamu();
     }
     #endregion
 }

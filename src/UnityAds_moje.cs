@@ -9,20 +9,6 @@ public class UnityAds_moje : MonoBehaviour
     public string placementInter = "video";
     public string placementReward = "rewardedVideo";
 
-    private ReklamaManager reklamaManager;
-
-    /// <summary>
-    /// ReklamaManager keeps itself across scenes, so it is looked up again only when missing.
-    /// </summary>
-    ReklamaManager VratReklamaManager()
-    {
-        if (reklamaManager == null)
-        {
-            reklamaManager = FindObjectOfType<ReklamaManager>();
-        }
-        return reklamaManager;
-    }
-
     #region Inter
     /// <summary>
     /// Unity Ads loads placements by itself, so caching only asks whether the placement is ready.
@@ -31,11 +17,11 @@ public class UnityAds_moje : MonoBehaviour
     {
         if (Advertisement.IsReady(placementInter))
         {
-            VratReklamaManager().NastavDostupnostInter(ReklamaManager.InterReklama.UnityAds, ReklamaManager.ReklamaInter.DostupnostReklamy.Dostupna);
+            FindObjectOfType<ReklamaManager>().NastavDostupnostInter(ReklamaManager.InterReklama.UnityAds, ReklamaManager.ReklamaInter.DostupnostReklamy.Dostupna);
         }
         else
         {
-            VratReklamaManager().NastavDostupnostInter(ReklamaManager.InterReklama.UnityAds, ReklamaManager.ReklamaInter.DostupnostReklamy.Nedostupna);
+            FindObjectOfType<ReklamaManager>().NastavDostupnostInter(ReklamaManager.InterReklama.UnityAds, ReklamaManager.ReklamaInter.DostupnostReklamy.Nedostupna);
         }
     }
 
@@ -49,7 +35,7 @@ public class UnityAds_moje : MonoBehaviour
             Advertisement.Show(placementInter, moznosti);
             if (Advertisement.isShowing)
             {
-                VratReklamaManager().NastavZobrazeniInter();
+                FindObjectOfType<ReklamaManager>().NastavZobrazeniInter();
             }
         }
         else
@@ -74,7 +60,7 @@ public class UnityAds_moje : MonoBehaviour
         if (Advertisement.IsReady(placementReward))
         {
             print("UA: Zobrazuji reward");
-            VratReklamaManager().PredRewardem();
+            FindObjectOfType<ReklamaManager>().PredRewardem();
             ShowOptions moznosti = new ShowOptions();
             moznosti.resultCallback = VysledekRewardu;
             Advertisement.Show(placementReward, moznosti);
@@ -82,7 +68,7 @@ public class UnityAds_moje : MonoBehaviour
         else
         {
             print("UA: Reward neni dostupny");
-            VratReklamaManager().ZobrazRewardReklamu();
+            FindObjectOfType<ReklamaManager>().ZobrazRewardReklamu();
         }
     }
 
@@ -92,17 +78,17 @@ public class UnityAds_moje : MonoBehaviour
         {
             case ShowResult.Finished:
                 print("UA: Reward dokoukan");
-                VratReklamaManager().ProvedReward();
-                VratReklamaManager().PoRewardu();
+                FindObjectOfType<ReklamaManager>().ProvedReward();
+                FindObjectOfType<ReklamaManager>().PoRewardu();
                 break;
             case ShowResult.Skipped:
                 print("UA: Reward preskocen");
-                VratReklamaManager().PoRewardu();
+                FindObjectOfType<ReklamaManager>().PoRewardu();
                 break;
             case ShowResult.Failed:
                 print("UA: Reward selhal");
-                VratReklamaManager().PoRewardu();
-                VratReklamaManager().ZobrazRewardReklamu();
+                FindObjectOfType<ReklamaManager>().PoRewardu();
+                FindObjectOfType<ReklamaManager>().ZobrazRewardReklamu();
                 break;
         }
     }
