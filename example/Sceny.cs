@@ -210,7 +210,7 @@ public static class Sceny
 		return bonus.transform;
 	}
 
-	static DialogOkno PrefabDialog (string jmeno, bool ok)
+	public static DialogOkno PrefabDialog (string jmeno, bool ok)
 	{
 		GameObject g = EngineHost.Prefab (jmeno, typeof(RectTransform));
 		DialogOkno d = g.AddComponent<DialogOkno> ();

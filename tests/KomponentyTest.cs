@@ -23,19 +23,6 @@ public class KomponentyTest : Zaklad
 		return g.AddComponent<Text> ();
 	}
 
-	static DialogOkno Okno (string jmeno, bool ok)
-	{
-		GameObject g = EngineHost.Prefab (jmeno, typeof(RectTransform));
-		DialogOkno d = g.AddComponent<DialogOkno> ();
-		d.okDialog = ok;
-		d.animator = g.AddComponent<Animator> ();
-		d.dialogText = Napis ("DialogText", g.transform);
-		d.dialogOKButton = Napis ("DialogOK", g.transform).gameObject;
-		d.dialogOKButton.AddComponent<Button> ().onClick.AddListener (d.SchovejOkno);
-		d.dialogOKButton.SetActive (ok);
-		return d;
-	}
-
 	/// <summary>What every scene with levels holds for the dialogs: event system, joysticks, DialogManager.</summary>
 	static Transform Ui ()
 	{
@@ -44,8 +31,8 @@ public class KomponentyTest : Zaklad
 		Transform canvas = new GameObject ("Canvas", typeof(RectTransform)).transform;
 		canvas.gameObject.AddComponent<KonfigurujJoysticky> ().inputModul = es.AddComponent<StandaloneInputModule> ();
 		DialogManager dm = Napis ("DialogManager", canvas).gameObject.AddComponent<DialogManager> ();
-		dm.dialogPrefab = Okno ("Dialog", false);
-		dm.okDialogPrefab = Okno ("OkDialog", true);
+		dm.dialogPrefab = Sceny.PrefabDialog ("Dialog", false);
+		dm.okDialogPrefab = Sceny.PrefabDialog ("OkDialog", true);
 		return canvas;
 	}
 

@@ -357,22 +357,6 @@ public class NastaveniTest : Zaklad
 	}
 
 	// ------------------------------------------------------------ 16. dialogy
-	static DialogOkno PrefabDialogu (string jmeno, bool ok)
-	{
-		GameObject g = EngineHost.Prefab (jmeno, typeof(RectTransform));
-		DialogOkno d = g.AddComponent<DialogOkno> ();
-		d.okDialog = ok;
-		d.animator = g.AddComponent<Animator> ();
-		d.dialogText = new GameObject ("DialogText", typeof(RectTransform)).AddComponent<Text> ();
-		d.dialogText.transform.SetParent (g.transform, false);
-		Button b = new GameObject ("DialogOK", typeof(RectTransform)).AddComponent<Button> ();
-		b.transform.SetParent (g.transform, false);
-		b.onClick.AddListener (d.SchovejOkno);
-		d.dialogOKButton = b.gameObject;
-		b.gameObject.SetActive (ok);
-		return d;
-	}
-
 	static DialogManager ScenaDialogu ()
 	{
 		DialogManager dm = null;
@@ -385,8 +369,8 @@ public class NastaveniTest : Zaklad
 			GameObject g = new GameObject ("DialogManager", typeof(RectTransform));
 			g.transform.SetParent (canvas.transform, false);
 			dm = g.AddComponent<DialogManager> ();
-			dm.dialogPrefab = PrefabDialogu ("Dialog", false);
-			dm.okDialogPrefab = PrefabDialogu ("OkDialog", true);
+			dm.dialogPrefab = Sceny.PrefabDialog ("Dialog", false);
+			dm.okDialogPrefab = Sceny.PrefabDialog ("OkDialog", true);
 		});
 		Snimky (1);
 		return dm;
