@@ -53,11 +53,6 @@ namespace UnityEngine.Advertisements
             get { return showingPlacement != null; }
         }
 
-        public static bool IsReady()
-        {
-            return IsReady(null);
-        }
-
         public static bool IsReady(string placementId)
         {
             if (placementId == rewardedPlacement)
@@ -65,16 +60,6 @@ namespace UnityEngine.Advertisements
                 return testRewardReady;
             }
             return true;
-        }
-
-        public static void Show()
-        {
-            Show(null, null);
-        }
-
-        public static void Show(string placementId)
-        {
-            Show(placementId, null);
         }
 
         public static void Show(string placementId, ShowOptions showOptions)
@@ -100,9 +85,9 @@ namespace UnityEngine.Advertisements
         }
 
         /// <summary>
-        /// Closes the showing ad now instead of waiting; it reports Finished.
+        /// Closes the showing ad; it reports Finished.
         /// </summary>
-        public static void closeAd()
+        static void closeAd()
         {
             if (showingPlacement == null) return;
             string placement = showingPlacement;

@@ -118,9 +118,9 @@ namespace ChartboostSDK
         }
 
         /// <summary>
-        /// Closes the visible impression now instead of waiting (a rewarded video counts as watched).
+        /// Closes the visible impression (a rewarded video counts as watched).
         /// </summary>
-        public static void closeImpression()
+        static void closeImpression()
         {
             if (visibleLocation == null) return;
             CBLocation location = visibleLocation;

@@ -24,11 +24,6 @@ namespace IdNetService
         /// </summary>
         public static string shownTable { get; private set; }
 
-        public static bool IsLeaderboardVisible
-        {
-            get { return shownTable != null; }
-        }
-
         public static void SubmitScore(string table, int score)
         {
             List<int> scores;
@@ -41,7 +36,7 @@ namespace IdNetService
             Debug.Log("IdNet: score " + score + " -> " + table);
         }
 
-        public static List<int> BestScores(string table)
+        static List<int> BestScores(string table)
         {
             List<int> scores;
             if (!tables.TryGetValue(table, out scores))
