@@ -91,24 +91,28 @@ namespace UnityEngine
 
         internal static void Krok(float dt)
         {
-            foreach (Rigidbody rb in EngineHost.AktivniKomponenty().OfType<Rigidbody>().ToList())
+            List<Component> komponenty = EngineHost.AktivniKomponenty().ToList();
+            foreach (Rigidbody rb in komponenty.OfType<Rigidbody>())
             {
                 if (rb.isKinematic) continue;
                 if (rb.useGravity) rb.velocity += gravity * dt;
                 rb.transform.position += rb.velocity * dt;
             }
 
-            List<Collider> vse = Aktivni();
-            List<Collider> sTelesem = vse.Where(c => c.attachedRigidbody != null).ToList();
+            // A pair counts once: a body's collider against every collider, but against another
+            // body's collider only from the earlier of the two.
+            List<Collider> vse = komponenty.OfType<Collider>().Where(c => c.enabled).ToList();
+            List<Rigidbody> telesa = vse.Select(c => c.attachedRigidbody).ToList();
             HashSet<(Collider, Collider)> nove = new HashSet<(Collider, Collider)>();
-            foreach (Collider a in sTelesem)
-                foreach (Collider b in vse)
+            for (int i = 0; i < vse.Count; i++)
+            {
+                if (telesa[i] == null) continue;
+                for (int j = 0; j < vse.Count; j++)
                 {
-                    if (a == b || (!a.isTrigger && !b.isTrigger)) continue;
-                    if (b.attachedRigidbody != null && sTelesem.IndexOf(b) < sTelesem.IndexOf(a)) continue;
-                    if (a.attachedRigidbody == b.attachedRigidbody) continue;
-                    if (Prekryv(a, b)) nove.Add((a, b));
+                    if (i == j || (telesa[j] != null && j < i) || telesa[i] == telesa[j]) continue;
+                    if ((vse[i].isTrigger || vse[j].isTrigger) && Prekryv(vse[i], vse[j])) nove.Add((vse[i], vse[j]));
                 }
+            }
 
             foreach ((Collider, Collider) p in nove)
             {
