@@ -82,6 +82,27 @@ public static class Program
 		case "untouch":
 			EngineHost.Untouch ();
 			return true;
+		case "head":
+			VR_Ovladani vr = UnityEngine.Object.FindObjectOfType<VR_Ovladani> ();
+			if (vr == null || vr.gyroObjekt == null || !VR_System.MamVR ())
+				Console.WriteLine ("No VR head");
+			else
+				vr.gyroObjekt.rotation = Quaternion.Euler (F (s [1]), F (s [2]), F (s [3]));
+			return true;
+		case "slide":
+			Slider slider = EngineHost.ActiveObjects ().Select (o => o.GetComponent<Slider> ()).FirstOrDefault (o => o != null && o.name == s [1]);
+			if (slider == null)
+				Console.WriteLine ("No active slider named " + s [1]);
+			else
+				slider.value = F (s [2]);
+			return true;
+		case "orientation":
+			ScreenOrientation orientace;
+			if (Enum.TryParse (s [1], true, out orientace))
+				Screen.orientation = orientace;
+			else
+				Console.WriteLine ("Unknown orientation " + s [1]);
+			return true;
 		case "mouse":
 			EngineHost.SetMousePosition (new Vector3 (F (s [1]), F (s [2])));
 			return true;
@@ -115,6 +136,8 @@ public static class Program
 				: g.GetComponent<Button> () != null ? "(button)" : "";
 			Console.WriteLine ("  " + g.name + " " + stav);
 		}
+		if (Camera.main != null)
+			Console.WriteLine ("  [camera field of view " + Camera.main.fieldOfView.ToString ("0.#", ci) + "]");
 		foreach (Litatko l in UnityEngine.Object.FindObjectsOfType<Litatko> ())
 			Console.WriteLine ("  [" + l.name + " x " + l.transform.position.x.ToString ("0.#", ci) + (l.GetComponent<LitatkoKoupeni> ().ziskano ? "" : ", locked") + (l.aktivni ? ", flying" : "") + "]");
 	}

@@ -241,7 +241,6 @@ public static class Sceny
 		// svetla a kamera
 		Light svetlo1 = Objekt ("Svetlo1", null, new Vector3 (0, 20, 0)).AddComponent<Light> ();
 		Light svetlo2 = Objekt ("Svetlo2", null, new Vector3 (0, 20, 50)).AddComponent<Light> ();
-		svetlo2.intensity = 0.8f;
 
 		GameObject kameraObjekt = Objekt ("Main Camera", null, new Vector3 (0, 3.2f, -5.6f), "MainCamera");
 		Camera kamera = kameraObjekt.AddComponent<Camera> ();
@@ -316,7 +315,7 @@ public static class Sceny
 		Canvas canvas = canvasObjekt.AddComponent<Canvas> ();
 		CanvasScaler scaler = canvasObjekt.AddComponent<CanvasScaler> ();
 		scaler.referenceResolution = new Vector2 (1920, 1080);
-		canvasObjekt.AddComponent<GUIZmenaOrientace> ();
+		canvasObjekt.AddComponent<GUIZmenaOrientace> ().portraitFOV = 75;
 		KonfigurujJoysticky konfigJoy = canvasObjekt.AddComponent<KonfigurujJoysticky> ();
 		konfigJoy.inputModul = inputModul;
 		konfigJoy.najdiSelectable = true;

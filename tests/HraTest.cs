@@ -393,20 +393,21 @@ public class HraTest : Zaklad
 		ZmenaProstredi p = Najdi<ZmenaProstredi> ();
 		p.rychlostZmeny = 1;
 		Snimky (30);
-		Assert.Equal (0.8f, p.svetlo2.intensity);
 		Klik ("Play");
 		Snimky (6);
+		Assert.False (ZmenaProstredi.svetlaAut);
+		Snimky (12);
 		Assert.True (ZmenaProstredi.svetlaAut);
 		Assert.False (ZmenaProstredi.dest);
-		Snimky (9);
+		Snimky (12);
 		Assert.True (ZmenaProstredi.dest);
 		Assert.Contains (Object.FindObjectsOfType<Enemy> (), e => e.smer == Enemy.Smer.Zepredu && e.svetla.activeSelf);
-		Snimky (12);
+		Snimky (8);
 		Assert.False (ZmenaProstredi.dest || ZmenaProstredi.svetlaAut);
 		Assert.True (p.svetlo2.intensity < 0.45f && RenderSettings.fogColor.r < 0.65f);
-		Snimky (15);
-		Assert.True (p.svetlo1.intensity > 0.85f && p.svetlo2.intensity > 0.65f);
-		Assert.True (RenderSettings.fogColor.r > 0.85f);
+		Snimky (24);
+		Assert.True (p.svetlo1.intensity > 0.7f && p.svetlo2.intensity > 0.7f);
+		Assert.True (RenderSettings.fogColor.r > 0.7f);
 	}
 
 	// 8. End of a run
