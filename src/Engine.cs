@@ -110,8 +110,8 @@ public class Engine : MonoBehaviour
         if (playAgain)
         {
             ingameUI.panelManager.ZobrazPanel("Ingame");
-            playAgain = false;
             Play();
+            playAgain = false;
         }
 	}
 	

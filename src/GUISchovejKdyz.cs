@@ -179,8 +179,8 @@ public class GUISchovejKdyz : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// When a restriction matches, Init returns early, so the self-hide default and the Awake
-	/// demotion are skipped as well.
+	/// When a restriction matches, Init returns early, so the self-hide default, the hiding of the
+	/// shown elements and the Awake demotion are skipped as well.
 	/// </summary>
 	private void Init()
 	{
@@ -192,6 +192,12 @@ public class GUISchovejKdyz : MonoBehaviour {
 		if(schovejGameObject.Count + zobrazGameObject.Length == 0)
 		{
 			schovejGameObject.Add(gameObject);
+		}
+
+		//Zobrazovane schova na zacatku
+		foreach(ZobrazGameObject go in zobrazGameObject)
+		{
+			go.guiPrvek.SetActive(false);
 		}
 
 		//Nemuzu pohyb, shield, gamepady v awaku

@@ -38,6 +38,8 @@ public class GUIZmenaOrientace : MonoBehaviour {
 		else
 		{
 			canvasScaler.matchWidthOrHeight = landscapeMatch;
+			kamera.fieldOfView = landscapeFOV;
+			soucasneFOV = landscapeFOV;
 		}
 	}
 

@@ -25,7 +25,9 @@ public class HudbaManager:MonoBehaviour
         }
         else
         {
-            // Queues the next random track for when this one ends; ZastavHudbu cancels it.
+            // Queues the next random track for when this one ends, in place of one queued for an
+            // earlier track; ZastavHudbu cancels it.
+            CancelInvoke("SpustHudbuNovou");
             Invoke("SpustHudbuNovou", audioSource.clip.length);
             audioSource.loop = false;
         }

@@ -69,8 +69,8 @@ public class HudbaOvladani:MonoBehaviour
         {
             toggleMuzuNastavit = false;
 
-            // Only a volume of exactly 1 shows the switch on; any lower saved value shows it off.
-            if (PlayerPrefs.GetFloat("hudbaHlasitost") == 1f)
+            // Any saved volume above 0 shows the switch on, as the music plays then; 0 shows it off.
+            if (PlayerPrefs.GetFloat("hudbaHlasitost") > 0f)
             {
                 hudbaToggle.isOn = true;
             }

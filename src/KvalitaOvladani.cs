@@ -109,9 +109,8 @@ public class KvalitaOvladani : MonoBehaviour {
 		{
 			muzuNastavit = false;
 
-			// The toggle shows on only for level 1, though switching it on saves the top level, so
-			// it may show off after being turned on.
-			if(PlayerPrefs.GetInt("grafika") == 1)
+			// Any level above 0 shows the toggle on; switching it on saves the top level, off saves 0.
+			if(PlayerPrefs.GetInt("grafika") > 0)
 			{
 				kvalitaToggle.isOn = true;
 			}else

@@ -39,8 +39,8 @@ public class LevelOdemknutiIngame : MonoBehaviour {
 				// prefix + 3.
 				nazevDalsihoLevelu = prefixNazvuLevelu + (Application.loadedLevel + offsetLevelIndex);
 				print("Dalsi level bude: " + nazevDalsihoLevelu);
-				// 0 means no record, i.e. locked.
-				if(EncryptedPlayerPrefs.GetInt(nazevDalsihoLevelu) == 0)
+				// 0 means no record, i.e. locked, unless this level is completed (1), as in the menu.
+				if(EncryptedPlayerPrefs.GetInt(nazevDalsihoLevelu) == 0 && EncryptedPlayerPrefs.GetInt(prefixNazvuLevelu + (Application.loadedLevel + offsetLevelIndex - 1)) != 1)
 				{
 					print("Odemykam level ...");
 					rekl.ZobrazRewardReklamu();

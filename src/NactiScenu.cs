@@ -50,7 +50,10 @@ public class NactiScenu : MonoBehaviour
 	public void Proved()
 	{
 
-
+		// A manager may call this before this object's own Awake has replaced the placeholders.
+		NahradAutomatic();
+		NahradCurrent(scenaNactena);
+		NahradCurrent(scenaPridana);
 		if(provedPouzeJednou)
 		{
 			bool hodnota;
@@ -93,7 +96,8 @@ public class NactiScenu : MonoBehaviour
 	void Awake()
 	{
 		// Order matters: the automatic key is built from the list entries while they still read
-		// "<current>", before they are replaced below.
+		// "<current>", before they are replaced below. Proved does the same, and a second pass
+		// changes nothing.
 		NahradAutomatic();
 		NahradCurrent(scenaNactena);
 		NahradCurrent(scenaPridana);

@@ -194,7 +194,7 @@ public class OvladaniJoystickTouch : MonoBehaviour
             {
                 NastavCilovouHodnotu(touch);
             }
-            else if (touch.phase == TouchPhase.Ended && fingerId == touch.fingerId)
+            else if ((touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) && fingerId == touch.fingerId)
             {
                 nastavJoystick = false;
                 vratJoystick = true;
@@ -266,8 +266,8 @@ public class OvladaniJoystickTouch : MonoBehaviour
                 }
 
                 // Full alpha is set every frame while held, which cancels any fade started on the
-                // previous release.
-                if (zmizeniJoysticku == ZmizeniJoysticku.Alfa)
+                // previous release; only the dynamic stick fades.
+                if (zmizeniJoysticku == ZmizeniJoysticku.Alfa && joystickTouch == TypJoysticku.Dynamicky)
                 {
                     if (joystickDynamickyZacatek != null)
                     {

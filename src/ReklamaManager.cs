@@ -352,8 +352,8 @@ public class ReklamaManager : MonoBehaviour
     #endregion
     #region Zobrazovani
     /// <summary>
-    /// Skips networks marked Nedostupna by recursing one index further; the end of the list resets
-    /// the index to -1.
+    /// Skips networks not marked Dostupna by recursing one index further; the end of the list
+    /// resets the index to -1.
     /// </summary>
     public void ZobrazReklamu()
     {
@@ -367,8 +367,8 @@ public class ReklamaManager : MonoBehaviour
                     if (jakaInterReklama < reklamaInter.Count)
                     {
                 
-                        // Nezjisteno is not skipped; it is treated like an available network.
-                        if(reklamaInter[jakaInterReklama].dostupnostReklamy == ReklamaInter.DostupnostReklamy.Nedostupna) 
+                        // Nezjisteno (a network only skipped while caching) is skipped like Nedostupna.
+                        if(reklamaInter[jakaInterReklama].dostupnostReklamy != ReklamaInter.DostupnostReklamy.Dostupna) 
                         {
                             print ("INTER NEDOSTUPNA: " + reklamaInter[jakaInterReklama].interReklama);
                             ZobrazReklamu();

@@ -83,16 +83,16 @@ public class SelfPromoManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Clearing muzuNacitatIkonky makes any icon download still in flight discard its result. A
-	/// fully built list is only hidden so reopening reuses it. A partial one is destroyed and
-	/// rebuilt on the next open.
+	/// Stops the loading coroutines, which are started by name for that. A fully built list is only
+	/// hidden so reopening reuses it. A partial one, also one marked loaded while icons were still
+	/// downloading, is destroyed and rebuilt on the next open.
 	/// </summary>
 	public void SchovejSeznamherButton(){
 		muzuNacitatIkonky = false;
 		StopCoroutine("ZobrazPanelIkonek");
 		StopCoroutine("VytvorIkonku");
 		StopCoroutine("NastavSpravneVelikost");
-		if (ikonkyNacteny) {
+		if (ikonkyNacteny && ikonky.Count == pocetZobrazenychPolozek) {
 			foreach (Transform ikonka in ikonky) {
 				ikonka.gameObject.SetActive(false);
 			}
@@ -101,6 +101,8 @@ public class SelfPromoManager : MonoBehaviour {
 				GameObject.Destroy(ikonka.gameObject);
 			}
 			ikonky.Clear();
+			pocetZobrazenychPolozek = 0;
+			ikonkyNacteny = false;
 		}
 		textLoading.text = string.Empty;
 		textLoading.gameObject.SetActive(false);
@@ -111,7 +113,7 @@ public class SelfPromoManager : MonoBehaviour {
 		if (Application.internetReachability != NetworkReachability.NotReachable) {
 			if (ikonkyNacteny == false) {
 				textLoading.gameObject.SetActive(true);
-				StartCoroutine(ZobrazPanelIkonek());
+				StartCoroutine("ZobrazPanelIkonek");
 				if (oznameni != null) {
 					oznameni.SetActive(false);
 					// Opening the list clears the "new game" notice until the game count grows
@@ -215,14 +217,14 @@ public class SelfPromoManager : MonoBehaviour {
 	}
 
 	IEnumerator ZobrazPanelIkonek(){ // txt soubor musi byt kodovan v UTF-8, jinak se nezobrazi diakritika
-		// Gives NactiData a half-second head start. The loop then uses whatever pocetPolozek holds
-		// at that moment.
-		if (dataNactena == false) yield return new WaitForSeconds(0.5f);
+		// Waits in half-second steps until NactiData has the list, so the loop never builds from an
+		// empty or old pocetPolozek.
+		while (dataNactena == false) yield return new WaitForSeconds(0.5f);
 		for (int i = 0; i < pocetPolozek; i++){
-			StartCoroutine(VytvorIkonku(i));
+			StartCoroutine("VytvorIkonku", i);
 		}
-		StopCoroutine(NastavSpravneVelikost());
-		StartCoroutine(NastavSpravneVelikost());
+		StopCoroutine("NastavSpravneVelikost");
+		StartCoroutine("NastavSpravneVelikost");
 	}
 
 	IEnumerator VytvorIkonku(int jakaPolozka){

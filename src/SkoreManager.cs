@@ -232,9 +232,9 @@ public class SkoreManager : MonoBehaviour {
 
 
 
-		// Only one table is reported at a time. The flag is taken before each upload and released
-		// by every branch below, so a branch that kept it would stall the loop.
-		muzuDalsiTabulku = true;
+		// Only one table is reported at a time, also across two sends running at once. The flag is
+		// taken before each upload and released by every branch below, so a branch that kept it
+		// would stall the loop.
 
 		for (int i=0; i < nejlepsiSkore.Length; i++) {
 			
@@ -381,6 +381,7 @@ public class SkoreManager : MonoBehaviour {
 			}	else {
 				
 				print ("SM: Zadny rekord nebyl prekonan, nic neposilam");
+				muzuDalsiTabulku = true;
 				break;
 
 			}
@@ -471,8 +472,9 @@ public class SkoreManager : MonoBehaviour {
 
 				case "skore":
 
+					// The same table id that PosliSkoreCekej reports to on this platform.
 					((GooglePlayGames.PlayGamesPlatform)Social.Active).ShowLeaderboardUI (
-						nejlepsiSkore [indexTabulky].idTabulkyAndroid
+						Application.platform == RuntimePlatform.IPhonePlayer ? nejlepsiSkore [indexTabulky].idTabulkyIphone : nejlepsiSkore [indexTabulky].idTabulkyAndroid
 					);
 
 					break;

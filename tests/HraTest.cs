@@ -81,6 +81,22 @@ public class HraTest : Zaklad
 		Assert.Equal (scena, Application.loadedLevelName);
 	}
 
+	[Fact]
+	public void NactiScenuZManageruVAwakeNahradiZastupce ()
+	{
+		Scena (() => {
+			NactiScenuManager m = new GameObject ("Manager").AddComponent<NactiScenuManager> ();
+			m.autoProvadeni = NactiScenuManager.AutoProvadeni.Awake;
+			NactiScenu ns = new GameObject ("Nacitani").AddComponent<NactiScenu> ();
+			ns.provedPouzeJednou = true;
+			ns.scenaNactena = new[] { "<current>" };
+			m.nactiScenu = new[] { ns };
+		});
+		Snimky (2);
+		Assert.Equal (1, EngineHost.Log.Count (l => l == "Nacitam scenu: Test"));
+		Assert.Equal ("<current>_Nacitani_Test", NactiScenu.provedPouzeJednouProvedeno.Keys.Single ());
+	}
+
 	// 2. Choosing an aircraft
 	[Fact]
 	public void SwipeVybereLitadloATapHraje ()
@@ -494,15 +510,19 @@ public class HraTest : Zaklad
 	}
 
 	// 9. Leaderboards
-	[Fact]
-	public void RekordSePosleDoTabulkyAZobrazi ()
+	[Theory]
+	[InlineData (RuntimePlatform.Android, "tabulka_nejlepsi_skore")]
+	[InlineData (RuntimePlatform.IPhonePlayer, "tabulka_iphone")]
+	public void RekordSePosleDoTabulkyAZobrazi (RuntimePlatform platforma, string tabulka)
 	{
+		EngineHost.SetPlatform (platforma);
 		Hraj ();
+		Najdi<SkoreManager> ().nejlepsiSkore [0].idTabulkyIphone = "tabulka_iphone";
 		KonecEscape ();
 		int skore = Najdi<Engine> ().skore;
 		Klik ("DoMenu");
 		Snimky (10);
-		Assert.Equal (skore, PlayGamesPlatform.Instance.scores ["tabulka_nejlepsi_skore"]);
+		Assert.Equal (skore, PlayGamesPlatform.Instance.scores [tabulka]);
 		Assert.Equal (0, PlayerPrefs.GetInt ("nejlepsiSkore_odesli"));
 		int hlaseni = PlayGamesPlatform.Instance.events.Count;
 		Application.LoadLevel ("Hra");

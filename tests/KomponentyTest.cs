@@ -161,11 +161,13 @@ public class KomponentyTest : Zaklad
 		Nacteno ("Level_2");
 	}
 
-	[Fact]
-	public void VychodZLeveluNactiDalsiAZPoslednihoMenu ()
+	[Theory]
+	[InlineData (-1)]
+	[InlineData (0)]
+	public void VychodZLeveluNactiDalsiAZPoslednihoMenu (int dalsi)
 	{
 		Levely (2);
-		Ulozeno (new[] { 1, -1 }, new[] { 0f, 0 });
+		Ulozeno (new[] { 1, dalsi }, new[] { 0f, 0 });
 		Spust ();
 		Klik ("Tlacitko1");
 		Nacteno ("Level_1");

@@ -2,6 +2,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using ChartboostSDK;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -61,6 +64,7 @@ public class NastaveniTest : Zaklad
 		Assert.Equal ("9", Text ("HudbaHlasitost"));
 		Assert.Equal (0.9f, PlayerPrefs.GetFloat ("hudbaHlasitost"), 4);
 		Assert.Equal (0.9f, Hudba ().volume, 4);
+		ZavriAOtevriNastaveni ();
 		Klik ("Hudba");
 		Assert.False (Hudba ().isPlaying);
 		Assert.Equal (0f, PlayerPrefs.GetFloat ("hudbaHlasitost"));
@@ -120,6 +124,17 @@ public class NastaveniTest : Zaklad
 	}
 
 	[Fact]
+	public void HudbaNovaSkladbaNahradiFrontuPredchozi ()
+	{
+		SpustHru ();
+		EngineHost.Step ((int)Hudba ().clip.length - 1, 1f);
+		Najdi<HudbaManager> ().SpustHudbuNovou ();
+		int spusteni = Pocet ("Spoustim novou hudbu");
+		EngineHost.Step (2, 1f);
+		Assert.Equal (spusteni, Pocet ("Spoustim novou hudbu"));
+	}
+
+	[Fact]
 	public void HudbaUlozenaNulaPriStartuNehrajeANeniPrepsana ()
 	{
 		PlayerPrefs.SetInt ("hudbaNastavena", 1);
@@ -173,10 +188,11 @@ public class NastaveniTest : Zaklad
 		Assert.Equal (1, PlayerPrefs.GetInt ("grafika"));
 		Assert.Equal (0, QualitySettings.antiAliasing);
 		Klik ("KvalitaVysoka");
+		Klik ("KvalitaVysoka");
 		Assert.Equal (5, PlayerPrefs.GetInt ("grafika"));
 		ZavriAOtevriNastaveni ();
 		Assert.Equal (5f, s.value);
-		Klik ("KvalitaVysoka");
+		Assert.True (Objekt ("KvalitaVysoka").GetComponent<Toggle> ().isOn);
 		Klik ("KvalitaVysoka");
 		Assert.Equal (0, PlayerPrefs.GetInt ("grafika"));
 	}
@@ -466,7 +482,6 @@ public class NastaveniTest : Zaklad
 		Scena (() => {
 			pocet = Podminka ("Pocet", S.Kombinace.AND, s => { s.testujPocetNacteni = true; s.pocetNacteni = 2; });
 			tip = new GameObject ("Tip");
-			tip.SetActive (false);
 			Podminka ("Rada", S.Kombinace.OR, s => s.zobrazGameObject = new[] { new S.ZobrazGameObject { guiPrvek = tip, provedJednou = true } });
 		});
 		Snimky (1);
@@ -619,10 +634,12 @@ public class NastaveniTest : Zaklad
 		Assert.Contains ("cacheInterstitial Default", Chartboost.events);
 	}
 
-	[Fact]
-	public void ReklamaPreskociNedostupnouSitAPoLimituNecachuje ()
+	[Theory]
+	[InlineData (R.UnityAds)]
+	[InlineData (R.Ogury)]
+	public void ReklamaPreskociNedostupnouSitAPoLimituNecachuje (R prvni)
 	{
-		ReklamaManager rm = ScenaReklam (1, R.UnityAds, R.Chartboost);
+		ReklamaManager rm = ScenaReklam (1, prvni, R.Chartboost);
 		rm.kolikratZobrazitReklamu = 1;
 		Najdi<UnityAds_moje> ().placementInter = Advertisement.rewardedPlacement;
 		Nacti ("Dalsi");
@@ -662,6 +679,12 @@ public class NastaveniTest : Zaklad
 		SpustHru ();
 		Snimky (10);
 		Assert.Null (Objekt ("NovaHra"));
+		SelfPromoManager spm = Najdi<SelfPromoManager> ();
+		Klik ("SelfPromoTlacitko");
+		spm.SchovejSeznamherButton ();
+		Snimky (60);
+		Klik ("SelfPromoTlacitko");
+		spm.SchovejSeznamherButton ();
 		Klik ("SelfPromoTlacitko");
 		Snimky (60);
 		SelfPromoIkonka[] ikonky = UnityEngine.Object.FindObjectsOfType<SelfPromoIkonka> ();
@@ -685,6 +708,36 @@ public class NastaveniTest : Zaklad
 		Klik ("SelfPromoTlacitko");
 		Assert.Null (Objekt ("NovaHra"));
 		Assert.Equal (0, PlayerPrefs.GetInt ("selfPromoZobrazNovaHra"));
+	}
+
+	[Fact]
+	public void SelfPromoOtevrenyPredStazenimPockaNaSeznam ()
+	{
+		TcpListener server = new TcpListener (IPAddress.Loopback, 0);
+		server.Start ();
+		string adresa = Sceny.selfPromoAdresa;
+		try {
+			Sceny.selfPromoAdresa = "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/selfpromo.txt";
+			SpustHru ();
+			Klik ("SelfPromoTlacitko");
+			Snimky (60);
+			using (TcpClient klient = server.AcceptTcpClient ()) {
+				StreamReader pozadavek = new StreamReader (klient.GetStream ());
+				while (pozadavek.ReadLine () != "") { }
+				byte[] data = File.ReadAllBytes (Path.Combine (AppContext.BaseDirectory, "selfpromo.txt"));
+				byte[] hlavicka = System.Text.Encoding.ASCII.GetBytes ("HTTP/1.1 200 OK\r\nContent-Length: " + data.Length + "\r\nConnection: close\r\n\r\n");
+				klient.GetStream ().Write (hlavicka.Concat (data).ToArray ());
+			}
+			for (int i = 0; i < 500 && !SelfPromoManager.dataNactena; i++) {
+				Thread.Sleep (10);
+				Snimky (1);
+			}
+			Snimky (60);
+			Assert.Equal (3, UnityEngine.Object.FindObjectsOfType<SelfPromoIkonka> ().Length);
+		} finally {
+			Sceny.selfPromoAdresa = adresa;
+			server.Stop ();
+		}
 	}
 
 	[Fact]

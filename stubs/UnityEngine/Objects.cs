@@ -246,8 +246,16 @@ namespace UnityEngine
             return c;
         }
 
-        // As in Unity, the string form stops only coroutines started by name, which nothing here does.
-        public void StopCoroutine(string methodName) { }
+        /// <summary>Starts the named method's coroutine, with one argument if it takes one; only these stop by name.</summary>
+        public Coroutine StartCoroutine(string methodName, object value = null)
+        {
+            MethodInfo m = NajdiMetodu(GetType(), methodName);
+            Coroutine c = StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }));
+            c.nazev = methodName;
+            return c;
+        }
+
+        public void StopCoroutine(string methodName) { foreach (Coroutine c in korutiny.Where(k => k.nazev == methodName).ToList()) c.Zastav(); }
         public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in korutiny.Where(k => k.koren == routine).ToList()) c.Zastav(); }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Zastav(); }
         public void StopAllCoroutines() { foreach (Coroutine c in korutiny.ToList()) c.Zastav(); }
@@ -297,6 +305,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour vlastnik;
         internal IEnumerator koren;
+        internal string nazev;
         internal readonly Stack<IEnumerator> zasobnik = new Stack<IEnumerator>();
         internal bool hotovo;
         internal float cekejDo = -1;
