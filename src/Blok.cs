@@ -49,7 +49,7 @@ public class Blok : MonoBehaviour
 			{
 				Transform tr;
 				tr = blokyPrefab[Random.Range(0, blokyPrefab.Length)];
-				Transform nic = Instantiate(tr, transformOdkudTam.position, quater) as Transform;
+				Transform nic = Instantiate(tr, transformOdkudTam.position, quater);
 				nic.localScale = new Vector3( Random.Range(0.8f, 1.1f), Random.Range(0.8f, 1.1f), 0.4f);
 			} else 
 			{
@@ -68,7 +68,7 @@ public class Blok : MonoBehaviour
 					tr = blokyPrefab[Random.Range(0, blokyPrefab.Length)];
 					velikost = velikostPuvodni;
 				}
-				Transform nic = Instantiate (tr, transformOdkudTam.position, quater) as Transform;
+				Transform nic = Instantiate (tr, transformOdkudTam.position, quater);
 				nic.localScale = new Vector3 (Random.Range (0.8f, 1.1f), Random.Range (0.8f, 1.1f), Random.Range (velikost.x, velikost.y)); 
 			}
 		}

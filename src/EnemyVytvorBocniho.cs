@@ -30,10 +30,10 @@ public class EnemyVytvorBocniho : MonoBehaviour
 
 		// Left-side spawners send cars toward +x as Zleva, right-side ones toward -x as Zprava.
 		if (tr.position.x < 0) {
-			vytvorenyObj = Instantiate (vytvorit, tr.position, Quaternion.Euler (-90f, 90f, 0)) as Transform;
+			vytvorenyObj = Instantiate (vytvorit, tr.position, Quaternion.Euler (-90f, 90f, 0));
 			vytvorenyObj.GetComponent<Enemy> ().smer = Enemy.Smer.Zleva;
 		} else {
-			vytvorenyObj = Instantiate (vytvorit, tr.position, Quaternion.Euler (-90f, -90f, 0)) as Transform;
+			vytvorenyObj = Instantiate (vytvorit, tr.position, Quaternion.Euler (-90f, -90f, 0));
 			vytvorenyObj.GetComponent<Enemy> ().smer = Enemy.Smer.Zprava;
 		}
 	}

@@ -75,7 +75,7 @@ public class Engine : MonoBehaviour
 		rb = GetComponent<Rigidbody> ();
 		tr = transform;
 		ingameUI = GetComponent<IngameUI> ();
-		posledniBlok = Instantiate (blok) as Transform;
+		posledniBlok = Instantiate (blok);
 		posledniBlok.GetComponent<Blok> ().prvniBlok = true;
 		enemyVytvor = GetComponentInChildren<EnemyVytvor> ();
 		nejlepsiSkoreManager = GetComponent<NejlepsiSkoreManager> ();
@@ -120,7 +120,7 @@ public class Engine : MonoBehaviour
 		// A new 40 unit block is placed once the player is within 50 of the last one, so the road
 		// always reaches ahead.
 		if (tr.position.z > posledniBlok.position.z - 50) {
-			posledniBlok = Instantiate (blok, posledniBlok.position + new Vector3 (0f, 0f, 40f), Quaternion.Euler (-90f, 0, 0)) as Transform;
+			posledniBlok = Instantiate (blok, posledniBlok.position + new Vector3 (0f, 0f, 40f), Quaternion.Euler (-90f, 0, 0));
 		}
 
 		if (pasti.rychlyLet) {

@@ -171,7 +171,7 @@ public class VR_Nastaveni : MonoBehaviour
 			}
 
 			// Keeps the screen awake in VR, where there is no touch input to reset the timeout.
-			Screen.sleepTimeout = (int) SleepTimeout.NeverSleep;
+			Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 			FindObjectOfType<VR_Ovladani> ().gyroObjekt = VRKomponenty [indexAktivniVR].gyroObjekt;
 		}
@@ -192,7 +192,7 @@ public class VR_Nastaveni : MonoBehaviour
 				guizmenaOrientace.detekujOrientaci = true;
 			}
 
-			Screen.sleepTimeout = (int) SleepTimeout.SystemSetting;
+			Screen.sleepTimeout = SleepTimeout.SystemSetting;
 		}
 	}
 
