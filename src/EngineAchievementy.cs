@@ -131,7 +131,7 @@ public class EngineAchievementy : MonoBehaviour
 
 	void PocetLitatekAchievement ()
 	{
-		string litatko = GameObject.FindWithTag ("Player").name.ToString ();
+		string litatko = GameObject.FindWithTag ("Player").name;
 		string predchoziLitatka = PlayerPrefs.GetString ("predchoziLitatka");
 
 		// Names are stored as "a;b;" so Split leaves one empty entry, hence Length - 1. Contains

@@ -430,14 +430,14 @@ public class GUISchovejKdyz : MonoBehaviour {
 		//Pocet nacteni sceny
 		if(testujPocetNacteni)
 		{
-			klicPocetNacteni = gameObject.name.ToString();
+			klicPocetNacteni = gameObject.name;
 			if(schovejGameObject.Count > 0)
 			{
-				klicPocetNacteni += "_" + schovejGameObject[0].name.ToString();
+				klicPocetNacteni += "_" + schovejGameObject[0].name;
 			}
 			if(zobrazGameObject.Length > 0)
 			{
-				klicPocetNacteni += "_" + zobrazGameObject[0].guiPrvek.name.ToString();
+				klicPocetNacteni += "_" + zobrazGameObject[0].guiPrvek.name;
 			}
 			
 			// The counter goes up on every Proved call. With pocetNacteni 5 it reaches 5 on the
@@ -496,7 +496,7 @@ public class GUISchovejKdyz : MonoBehaviour {
 			{ 
 				// The once key depends only on the element's name, so different components showing
 				// the same name share it.
-				string playerPrefsKlic = "guiSchovejKdyz_" + go.guiPrvek.name.ToString();
+				string playerPrefsKlic = "guiSchovejKdyz_" + go.guiPrvek.name;
 				ProvedJednou(playerPrefsKlic, go.guiPrvek);
 			}
 			else

@@ -87,7 +87,7 @@ public class GUIZobrazJednou : MonoBehaviour {
 	private void Start()
 	{
 		go = gameObject;
-		jmenoPlayerPrefs = "guiZobrazJednou" + gameObject.name.ToString();
+		jmenoPlayerPrefs = "guiZobrazJednou" + gameObject.name;
 
 		//Konfigurace joysticku
 		if(zapauzuj)

@@ -39,7 +39,7 @@ public class LitatkoKoupeni : MonoBehaviour
 	
 	public void NastavTlacitkoZiskani ()
 	{
-		klicLitatka = this.gameObject.name.ToString ();
+		klicLitatka = this.gameObject.name;
 		// A stored value of 1 counts as bought; any other value leaves the current ziskano
 		// unchanged.
 		if (EncryptedPlayerPrefs.GetInt (klicLitatka) == 1)

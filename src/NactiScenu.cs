@@ -138,8 +138,8 @@ public class NactiScenu : MonoBehaviour
 
 		// Example: scenes {"InitMenu","InitLevel","<current>"}, no added scenes, empty search name
 		// and object "Loader" in scene "Game" give "InitMenu_InitLevel_<current>_Loader_Game".
-		klicProvedeniJednou += 	gameObject.name.ToString() + "_" + 
-								Application.loadedLevelName.ToString(); 
+		klicProvedeniJednou += 	gameObject.name + "_" + 
+								Application.loadedLevelName; 
 		
 	}
 
@@ -150,7 +150,7 @@ public class NactiScenu : MonoBehaviour
 		for(int i = 0; i < seznamScen.Length; i++)
 		{
 			if(seznamScen[i] == "<current>")
-			seznamScen[i] = Application.loadedLevelName.ToString();
+			seznamScen[i] = Application.loadedLevelName;
 		}
 
 	}

@@ -207,7 +207,7 @@ void NastavAnimovanyPrechod()
 		{
 			// The first panel with a matching name wins; if none matches, null goes to ZobrazPanel
 			// and every panel is turned off.
-			if(panel.panel.name.ToString() == jmenoPanelu)
+			if(panel.panel.name == jmenoPanelu)
 			return panel.panel;
 		}
 

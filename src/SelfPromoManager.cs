@@ -254,24 +254,24 @@ public class SelfPromoManager : MonoBehaviour {
 				selfPromoIkonka.ikonka.texture = ikonka;
 				selfPromoIkonka.text.font = font;
 				if (nadpisUpper) {
-					selfPromoIkonka.text.text = "<size=" + velikostNadpisu + ">" + sloupce[1].ToString().ToUpper() + "</size>" + "\n";
+					selfPromoIkonka.text.text = "<size=" + velikostNadpisu + ">" + sloupce[1].ToUpper() + "</size>" + "\n";
 				} else {
-					selfPromoIkonka.text.text = "<size=" + velikostNadpisu + ">" + sloupce[1].ToString() + "</size>" + "\n";
+					selfPromoIkonka.text.text = "<size=" + velikostNadpisu + ">" + sloupce[1] + "</size>" + "\n";
 				}
 				if (popisUpper) {
-					selfPromoIkonka.text.text += "<size=" + velikostPopisku + ">" + sloupce[2].ToString().ToUpper() + "</size>";
+					selfPromoIkonka.text.text += "<size=" + velikostPopisku + ">" + sloupce[2].ToUpper() + "</size>";
 				} else {
-					selfPromoIkonka.text.text += "<size=" + velikostPopisku + ">" + sloupce[2].ToString() + "</size>";
+					selfPromoIkonka.text.text += "<size=" + velikostPopisku + ">" + sloupce[2] + "</size>";
 				}
 				selfPromoIkonka.animator.SetTrigger("Animuj");
 				if (Application.isEditor || Application.platform == RuntimePlatform.Android) {
-					selfPromoIkonka.webAdresa = sloupce[3].ToString();
+					selfPromoIkonka.webAdresa = sloupce[3];
 					print("Nacitam " + selfPromoIkonka.webAdresa);
 				} else if (Application.platform == RuntimePlatform.IPhonePlayer) {
-					selfPromoIkonka.webAdresa = sloupce[4].ToString();
+					selfPromoIkonka.webAdresa = sloupce[4];
 					print("Nacitam " + selfPromoIkonka.webAdresa);
 				} else {
-					selfPromoIkonka.webAdresa = sloupce[3].ToString();
+					selfPromoIkonka.webAdresa = sloupce[3];
 					print("Nacitam " + selfPromoIkonka.webAdresa);
 				}
 			}
