@@ -39,37 +39,36 @@ public class Blok : MonoBehaviour
 		{
 			// A random multiple of 90, so each block is turned by 0, 90, 180 or 270 degrees around
 			// its local Z axis.
-			int y = Random.Range (0, 4) * 90;
+			int otoceni = Random.Range (0, 4) * 90;
 			// The quaternion's x and y components are passed in as Euler degrees, so they add a
 			// small tilt rather than copying the rotation.
-			Vector3 xx = new Vector3 (transformOdkudTam.rotation.x, transformOdkudTam.rotation.y, y);
-			Quaternion quater = transformOdkudTam.rotation * Quaternion.Euler (xx);
+			Vector3 eulerUhly = new Vector3 (transformOdkudTam.rotation.x, transformOdkudTam.rotation.y, otoceni);
+			Quaternion rotace = transformOdkudTam.rotation * Quaternion.Euler (eulerUhly);
 				
 			if (prvniBlok)
 			{
-				Transform tr;
-				tr = blokyPrefab[Random.Range(0, blokyPrefab.Length)];
-				Transform nic = Instantiate(tr, transformOdkudTam.position, quater);
-				nic.localScale = new Vector3( Random.Range(0.8f, 1.1f), Random.Range(0.8f, 1.1f), 0.4f);
+				Transform prefab = blokyPrefab[Random.Range(0, blokyPrefab.Length)];
+				Transform novyBlok = Instantiate(prefab, transformOdkudTam.position, rotace);
+				novyBlok.localScale = new Vector3( Random.Range(0.8f, 1.1f), Random.Range(0.8f, 1.1f), 0.4f);
 			} else 
 			{
-				Transform tr;
+				Transform prefab;
 				// At most one special prefab per row, picked with roughly 50% chance at each
 				// position until one is used. The top row passes null and never gets one.
 				if (!specialPouzit && Random.value > 0.5 && blokySpecialni != null) 
 				{
-					tr = blokySpecialni[Random.Range(0, blokySpecialni.Length)];
+					prefab = blokySpecialni[Random.Range(0, blokySpecialni.Length)];
 					// A special block forces a depth range of 0.8 to 1; the next ordinary block
 					// restores the row's range.
 					velikost = new Vector2 (0.8f, 1);
 					specialPouzit = true;
 				} else 
 				{
-					tr = blokyPrefab[Random.Range(0, blokyPrefab.Length)];
+					prefab = blokyPrefab[Random.Range(0, blokyPrefab.Length)];
 					velikost = velikostPuvodni;
 				}
-				Transform nic = Instantiate (tr, transformOdkudTam.position, quater);
-				nic.localScale = new Vector3 (Random.Range (0.8f, 1.1f), Random.Range (0.8f, 1.1f), Random.Range (velikost.x, velikost.y)); 
+				Transform novyBlok = Instantiate (prefab, transformOdkudTam.position, rotace);
+				novyBlok.localScale = new Vector3 (Random.Range (0.8f, 1.1f), Random.Range (0.8f, 1.1f), Random.Range (velikost.x, velikost.y)); 
 			}
 		}
 	}

@@ -341,20 +341,20 @@ public class Engine : MonoBehaviour
                 gamepadPosunLevy ||
                 gamepadPosunPravy) {
 
-				bool odemceno = false;
-				bool odemceno2 = false;
+				bool muzuPosunLevy = false;
+				bool muzuPosunPravy = false;
 
 				// Moving left is allowed only while posunuto is below the last index, moving right
 				// only above 0, so the carousel stays within the list.
 				if (PlayerPrefs.GetInt ("posunuto") < litatka.Length - 1) {
-					odemceno = true;
+					muzuPosunLevy = true;
 				}
 			
 				if (PlayerPrefs.GetInt ("posunuto") > 0) {
-					odemceno2 = true;
+					muzuPosunPravy = true;
 				}
 
-				if (odemceno) {
+				if (muzuPosunLevy) {
 					if (GUIDragVyberLitatka.vyslednaStrana == GUIDrag.VyslednaStrana.Leva ||
                         gamepadPosunLevy) {
 				
@@ -367,7 +367,7 @@ public class Engine : MonoBehaviour
 					}
 				}
 
-				if (odemceno2) {
+				if (muzuPosunPravy) {
 					if (GUIDragVyberLitatka.vyslednaStrana == GUIDrag.VyslednaStrana.Prava ||
                         gamepadPosunPravy) {						
 

@@ -114,9 +114,9 @@ public class GUIZobrazJednou : MonoBehaviour {
 				Time.timeScale = 0f;
 			}
 
-			foreach(PomocneObjekty completeObjekty in pomocneObjekty)
+			foreach(PomocneObjekty pomocnyObjekt in pomocneObjekty)
 			{
-				completeObjekty.PriZobrazeni();
+				pomocnyObjekt.PriZobrazeni();
 			}
 		}
 	}
@@ -147,9 +147,9 @@ public class GUIZobrazJednou : MonoBehaviour {
 			Time.timeScale = 1f;
 		}
 		
-		foreach(PomocneObjekty completeObjekty in pomocneObjekty)
+		foreach(PomocneObjekty pomocnyObjekt in pomocneObjekty)
 		{
-			completeObjekty.PriSchovani();
+			pomocnyObjekt.PriSchovani();
 		}
 		
 		go.SetActive(false);

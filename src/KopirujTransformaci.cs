@@ -44,12 +44,12 @@ public class KopirujTransformaci : MonoBehaviour
 	/// </summary>
 	void NastavOffsetPivotu()
 	{
-		Vector3 zaloha1 = rizenyObjekt.position;
-		Quaternion zaloha2 = rizenyObjekt.rotation;
+		Vector3 zalohaPozice = rizenyObjekt.position;
+		Quaternion zalohaRotace = rizenyObjekt.rotation;
 		rizenyObjektOffset.position = ridiciObjekt.position;
 		rizenyObjektOffset.rotation = ridiciObjekt.rotation;
-		rizenyObjekt.position = zaloha1;
-		rizenyObjekt.rotation = zaloha2;
+		rizenyObjekt.position = zalohaPozice;
+		rizenyObjekt.rotation = zalohaRotace;
 	}
 
 	void LateUpdate()

@@ -53,13 +53,13 @@ public class VypnutiManager : MonoBehaviour {
 		foreach (var button in buttonky) {
 			// spriteState and colors are structs, so edited copies must be assigned back to take
 			// effect.
-			SpriteState spriteStateCopy = button.spriteState;
-			spriteStateCopy.highlightedSprite = null;
-			button.spriteState = spriteStateCopy;
+			SpriteState spriteState = button.spriteState;
+			spriteState.highlightedSprite = null;
+			button.spriteState = spriteState;
 
-			var colorsVarCopy = button.colors;
-			colorsVarCopy.highlightedColor = colorsVarCopy.normalColor;
-			button.colors = colorsVarCopy;
+			var colorBlock = button.colors;
+			colorBlock.highlightedColor = colorBlock.normalColor;
+			button.colors = colorBlock;
 		}
 	}
 

@@ -1,4 +1,4 @@
-// Jobs 10-20: settings, controllers, VR, panels, dialogs, conditional UI, quit, ads and self-promo.
+// Settings, controllers, VR, panels, dialogs, conditional UI, quit, ads and self-promo.
 using System;
 using System.IO;
 using System.Linq;
